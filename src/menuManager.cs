@@ -132,8 +132,8 @@ public class menuManager : MonoBehaviour {
 
     public void buyBall()
     {
-        // Gold must be strictly greater than the price, so an exact amount is not enough.
-        if(gold > price[currball])
+        // Enough gold, the price or more, buys the ball on show.
+        if(gold >= price[currball])
         {
             gold -= price[currball];
             txtGold.text = gold.ToString();
