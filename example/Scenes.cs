@@ -35,7 +35,7 @@ static class Scenes
         ball.AddComponent<Rigidbody2D>();
         ball.AddComponent<AudioSource>().volume = 0.5f;
         if (name == "blackholeball")
-            ball.AddComponent<ConstantForce2D>();
+            ball.AddComponent<ConstantForce2D>().torque = 200;
         Make("line", 0, -3.5f, ball.transform);
         Resources.assets["Prefabs/" + name] = ball;
         return ball;

@@ -31,9 +31,9 @@ public class GameManager : MonoBehaviour {
         // Obstacles are spawned before the ball, so the first board is ready when the ball
         // appears.
         GameObject myball = (GameObject)Resources.Load("Prefabs/" + chosenball);
-        Instantiate(myball);
+        GameObject clone = Instantiate(myball);
         if (chosenball == "blackholeball")
-            myball.GetComponent<ConstantForce2D>().torque = 0;
+            clone.GetComponent<ConstantForce2D>().torque = 0;
         if (chosenball == "goatball" && menuManager.mute)
             GameObject.FindGameObjectWithTag("player").GetComponent<AudioSource>().volume = 0;
         if (chosenball == "goatball" && !menuManager.mute)

@@ -242,9 +242,9 @@ public class ballScript : MonoBehaviour {
         if (lives > 0)
         {
             GameObject myball = (GameObject)Resources.Load("Prefabs/" + GameManager.chosenball);
-            Instantiate(myball);
+            GameObject clone = Instantiate(myball);
             if (myball.name == "blackholeball")
-                myball.GetComponent<ConstantForce2D>().torque = 0;
+                clone.GetComponent<ConstantForce2D>().torque = 0;
 
             GameObject spawny = GameObject.Find("Spawner");
             Spawner spawn = (Spawner)spawny.GetComponent(typeof(Spawner));

@@ -150,10 +150,16 @@ public class GameTests
     public void Shoot_PushesStraightUpAtAngleZeroAndSpinsTheBlackHoleBall()
     {
         PlayerPrefs.SetInt("Ball4", 1);
-        Run("right", "right", "right", "right", "start", "shoot");
+        Run("right", "right", "right", "right", "start");
+        Assert.Equal(0, Ball.GetComponent<ConstantForce2D>().torque);
+        Run("shoot");
         Assert.Equal(0, Ball.GetComponent<Rigidbody2D>().force.x, 3);
         Assert.Equal(500, Ball.GetComponent<Rigidbody2D>().force.y, 3);
         Assert.Null(GameObject.Find("line"));
+        Assert.Equal(200, Ball.GetComponent<ConstantForce2D>().torque);
+        Run("enter UU");
+        Assert.Equal(0, Ball.GetComponent<ConstantForce2D>().torque);
+        Program.Load("menu");
         Assert.Equal(200, Ball.GetComponent<ConstantForce2D>().torque);
     }
 
