@@ -25,9 +25,7 @@ public class GameManager : MonoBehaviour {
         // to the default ball.
         if (chosenball == string.Empty)
             chosenball = "normball";
-        GameObject spawny = GameObject.Find("Spawner");
-        Spawner spawn = (Spawner)spawny.GetComponent(typeof(Spawner));
-        spawn.spawn();
+        GameObject.Find("Spawner").GetComponent<Spawner>().spawn();
         // Obstacles are spawned before the ball, so the first board is ready when the ball
         // appears.
         GameObject myball = (GameObject)Resources.Load("Prefabs/" + chosenball);

@@ -246,19 +246,14 @@ public class ballScript : MonoBehaviour {
             if (myball.name == "blackholeball")
                 clone.GetComponent<ConstantForce2D>().torque = 0;
 
-            GameObject spawny = GameObject.Find("Spawner");
-            Spawner spawn = (Spawner)spawny.GetComponent(typeof(Spawner));
+            Spawner spawn = GameObject.Find("Spawner").GetComponent<Spawner>();
             spawn.despawn();
             spawn.spawn();
 
-            GameObject vibmver = GameObject.Find("bar");
-            BarMove vibm = (BarMove)vibmver.GetComponent(typeof(BarMove));
-            vibm.newPosition();
+            GameObject.Find("bar").GetComponent<BarMove>().newPosition();
         }
         else {
-            GameObject sahne = GameObject.Find("btnPause");
-            btnPause scr = (btnPause)sahne.GetComponent(typeof(btnPause));
-            scr.showdie();
+            GameObject.Find("btnPause").GetComponent<btnPause>().showdie();
         }
 
 

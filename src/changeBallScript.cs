@@ -16,16 +16,12 @@ public class changeBallScript : MonoBehaviour {
     /// </summary>
     public void changeright()
     {
-        GameObject sahne = GameObject.Find("menumgr");
-        menuManager scr = (menuManager)sahne.GetComponent(typeof(menuManager));
-        scr.changeBall(1);
+        GameObject.Find("menumgr").GetComponent<menuManager>().changeBall(1);
     }
 
     public void changeleft()
     {
-        GameObject sahne = GameObject.Find("menumgr");
-        menuManager scr = (menuManager)sahne.GetComponent(typeof(menuManager));
-        scr.changeBall(-1);
+        GameObject.Find("menumgr").GetComponent<menuManager>().changeBall(-1);
     }
 
     /// <summary>
@@ -33,8 +29,6 @@ public class changeBallScript : MonoBehaviour {
     /// </summary>
     public void buyball()
     {
-        GameObject sahne = GameObject.Find("menumgr");
-        menuManager scr = (menuManager)sahne.GetComponent(typeof(menuManager));
-        scr.buyBall();
+        GameObject.Find("menumgr").GetComponent<menuManager>().buyBall();
     }
 }
