@@ -22,12 +22,9 @@ public class ballScript : MonoBehaviour {
     void Start () {
         // Pushes the static counters to the HUD at once, since the clone is new after every
         // reload.
-        Text t = GameObject.Find("txtScore").GetComponent<Text>();
-        t.text = GameManager.score.ToString();
-        Text t2 = GameObject.Find("txtLife").GetComponent<Text>();
-        t2.text = GameManager.lives.ToString();
-        Text t3 = GameObject.Find("txtGold").GetComponent<Text>();
-        t3.text = GameManager.gold.ToString();
+        GameObject.Find("txtScore").GetComponent<Text>().text = GameManager.score.ToString();
+        GameObject.Find("txtLife").GetComponent<Text>().text = GameManager.lives.ToString();
+        GameObject.Find("txtGold").GetComponent<Text>().text = GameManager.gold.ToString();
 
 
         _line = transform.Find("line");
@@ -202,12 +199,9 @@ public class ballScript : MonoBehaviour {
 
         }
 
-        Text t = GameObject.Find("txtScore").GetComponent<Text>();
-        t.text = GameManager.score.ToString();
-        Text t2 = GameObject.Find("txtLife").GetComponent<Text>();
-        t2.text = GameManager.lives.ToString();
-        Text t3 = GameObject.Find("txtGold").GetComponent<Text>();
-        t3.text = GameManager.gold.ToString();
+        GameObject.Find("txtScore").GetComponent<Text>().text = GameManager.score.ToString();
+        GameObject.Find("txtLife").GetComponent<Text>().text = GameManager.lives.ToString();
+        GameObject.Find("txtGold").GetComponent<Text>().text = GameManager.gold.ToString();
     }
 
     public void shootBall()
