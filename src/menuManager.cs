@@ -89,8 +89,6 @@ public class menuManager : MonoBehaviour {
 
 
             GameObject.FindGameObjectWithTag("player").GetComponent<ballScript>().enabled = false;
-            GameObject.FindGameObjectWithTag("player").GetComponent<ballScript>().enabled = false;
-            GameObject.FindGameObjectWithTag("player").GetComponent<ballScript>().enabled = false;
             GameObject.FindGameObjectWithTag("player").transform.GetChild(0).gameObject.SetActive(false);//hide line
             txtScore.text = ballsdesc[currball + i];//change ball names
 
