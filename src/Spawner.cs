@@ -23,9 +23,9 @@ public class Spawner : MonoBehaviour {
     int _whatSpawn;
 
     // Use this for initialization 
-    int _a;
+    int _row;
 	void Start () { 
-        _a = 1;
+        _row = 1;
 	}
 
     // Update is called once per frame
@@ -44,7 +44,7 @@ public class Spawner : MonoBehaviour {
         _prevXpos = 0;
         _prevXpos2 = 0;
         _Xpos = 0;
-        _a = 1;
+        _row = 1;
         _spawnedCoin = false;
         _spawnedLife = false;
 
@@ -144,8 +144,8 @@ public class Spawner : MonoBehaviour {
 
 
 
-            _a++;
-        } while (_a < 6);
+            _row++;
+        } while (_row < 6);
     }
 
     /// <summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class textflash : MonoBehaviour {
-    Color c;
-    Color cc;
+    Color _textcolor;
+    Color _dollarcolor;
     public int flashspeed = 0;
     int _i = 0;
     private float increment = 0.01f;
@@ -13,8 +13,8 @@ public class textflash : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        c = GetComponent<Text>().color;
-        cc = dlrcost.color;
+        _textcolor = GetComponent<Text>().color;
+        _dollarcolor = dlrcost.color;
     }
 
 
@@ -28,13 +28,13 @@ public class textflash : MonoBehaviour {
         if (_isturn && GetComponent<Text>().text != string.Empty)
         {
             
-            c.a += increment;
-            cc.a = c.a;
-            GetComponent<Text>().color = c; // yeah has to use Get components for getting things
-            dlrcost.color = cc;
+            _textcolor.a += increment;
+            _dollarcolor.a = _textcolor.a;
+            GetComponent<Text>().color = _textcolor; // yeah has to use Get components for getting things
+            dlrcost.color = _dollarcolor;
 
             // Pulses the alpha between about 0.46 and 0.8 in steps of 0.01.
-            if (c.a >= 0.8 || c.a <= 0.46)
+            if (_textcolor.a >= 0.8 || _textcolor.a <= 0.46)
                 increment = -increment;
             _isturn = false;
         }
